@@ -322,7 +322,7 @@ public class ProgramManager : MonoBehaviour {
 		_goCellStart.SetActive (true);
 	}
 
-	public void Finish_ProgramPlay(){
+	public virtual void Finish_ProgramPlay(){
 		if(_bIsREC)
 			return;
 
@@ -440,7 +440,7 @@ public class ProgramManager : MonoBehaviour {
 	
 	}
 
-	private void Play_NextCell(){
+	protected virtual void Play_NextCell(){
 		switch(_lstCell [_nPlayCellNumber - 1]._eCurMove){
 		case EMove.UP:
 			switch(_main._eControlMode){

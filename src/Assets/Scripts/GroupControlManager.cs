@@ -283,7 +283,7 @@ public class GroupControlManager : MonoBehaviour {
 
         _main.ToggleConnectingBtn(!_main._bIsConnecting[p_Num - 1]);
 
-        if (_main._eCurDroneType[p_Num - 1] == EDroneType.ROKIT)
+        if (_main._eCurDroneType[p_Num - 1] == EDroneType.DRONE_FIGHTER)
         {
             _main._UIDroneList.value = "Rokit Drone";
         }

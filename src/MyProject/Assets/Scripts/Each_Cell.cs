@@ -126,7 +126,7 @@ public class Each_Cell : MonoBehaviour {
             _sprCN_ArrowName.spriteName = "CN_Right Turn";
             break;
             case EMove.RESET_YAW:
-            if (_ProgramManager._main._eCurDroneType[0] == EDroneType.FIGHTER) {
+            if (_ProgramManager._main._eCurDroneType[0] == EDroneType.DRONE_FIGHTER) {
                 _sprArrow_RY.enabled = true;
                 _lblMoveName.text = "Reset Yaw /\nSensor Update";
 

@@ -1068,7 +1068,7 @@ public class SimulationManager : MonoBehaviour
                     _simulationProgramManager.Set_CellData(EMove.LEFT_TURN, _bIsLeft);
                     break;
                 case EMode.D:
-                    _simulationProgramManager.Set_CellData(EMove.RIGHT_TURN, _bIsLeft);
+                    _simulationProgramManager.Set_CellData(EMove.LEFT_TURN, _bIsLeft);
                     break;
             }
             _simulationProgramManager._fREC_Time = 0;
@@ -2546,7 +2546,7 @@ public class SimulationManager : MonoBehaviour
         {
             _lblDrone.text = "CoDrone";
         }
-        else if (_main._eCurDroneType[0] == EDroneType.ROKIT)
+        else if (_main._eCurDroneType[0] == EDroneType.DRONE_FIGHTER)
         {
             _lblDrone.text = "Rokit Drone";
         }

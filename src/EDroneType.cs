@@ -1,0 +1,6 @@
+public enum EDroneType
+{
+    DRONE_FIGHTER,
+    CODRONE,
+    CODRONE2
+}

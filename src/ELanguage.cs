@@ -1,0 +1,5 @@
+public enum ELanguage
+{
+    ENGLISH,
+    CHINESE
+}

@@ -1,0 +1,7 @@
+public enum EMode
+{
+    A,
+    B,
+    C,
+    D
+}

@@ -1,0 +1,6 @@
+public enum EMiniGame
+{
+    BALL,
+    WALL,
+    CAR
+}

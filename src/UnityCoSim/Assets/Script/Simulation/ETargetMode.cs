@@ -1,0 +1,5 @@
+public enum ETargetMode
+{
+    STATE,
+    MOVE
+}

@@ -1,0 +1,5 @@
+public enum EViewMode
+{
+    NORMAL,
+    DRONE
+}
