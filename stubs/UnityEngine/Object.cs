@@ -174,6 +174,13 @@ namespace UnityEngine
             return c;
         }
 
+        public Component AddComponent(Type type)
+        {
+            Component c = AddComponentSilently(type);
+            Scene.Awaken(c);
+            return c;
+        }
+
         public T GetComponent<T>() where T : class { return Components.OfType<T>().FirstOrDefault(); }
     }
 

@@ -39,6 +39,14 @@ namespace UnityEngine
                 foreach (Component c in go.Components.ToList()) Awaken(c);
         }
 
+        /// <summary>Takes an object and its children out of the scene: an asset (a prefab) to instantiate.</summary>
+        public static GameObject MakeAsset(GameObject go)
+        {
+            Objects.Remove(go);
+            foreach (Transform child in go.transform.Children) MakeAsset(child.gameObject);
+            return go;
+        }
+
         internal static void Awaken(Component c)
         {
             MonoBehaviour b = c as MonoBehaviour;
