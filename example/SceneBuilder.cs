@@ -151,11 +151,14 @@ public static class SceneBuilder
         sim._trLandingPoint = Trigger(Child(arena, "_trLandingPoint"), "LandingPoint").transform;
         sim._goYellowBall = Trigger(Child(arena, "_goYellowBall"), "YellowBall");
         sim._trBulletParent = Child(arena, "_trBulletParent").transform;
+        sim._goGameObj_1 = Child(arena, "_goGameObj_1");
+        sim._goGameObj_2 = Child(arena, "_goGameObj_2");
+        sim._goGameObj_3 = Child(arena, "_goGameObj_3");
         for (int i = 0; i < 4; i++)
         {
-            sim._goGameBall1[i] = Trigger(Child(arena, "_goGameBall1_" + i), "GameBall1");
-            sim._goGameObj2[i] = Trigger(Child(arena, "_goGameObj2_" + i), "GameNum" + (i + 1));
-            sim._scrRespawn[i] = Trigger(Child(arena, "_scrRespawn" + i), "Bullet").AddComponent<Respawn>();
+            sim._goGameBall1[i] = Trigger(Child(sim._goGameObj_1, "_goGameBall1_" + i), "GameBall1");
+            sim._goGameObj2[i] = Trigger(Child(sim._goGameObj_2, "_goGameObj2_" + i), "GameNum" + (i + 1));
+            sim._scrRespawn[i] = Trigger(Child(sim._goGameObj_3, "_scrRespawn" + i), "Bullet").AddComponent<Respawn>();
         }
         sim._col1A = Trigger(Child(arena, "_col1A"), "Soccer1A").GetComponent<SphereCollider>();
         sim._col1B = Trigger(Child(arena, "_col1B"), "Soccer1B").GetComponent<SphereCollider>();

@@ -2,6 +2,7 @@
 // connector stand-ins. It flies plainly from the commands and sticks it receives: take off to
 // hover height, land, stop, climb with throttle, tilt with roll/pitch and drift that way, turn
 // with yaw, flip, drain its battery in flight, and keep trims, speed, LED colour and flight counts.
+// With its motors off it takes the tilt of the hand that holds it (set through the host).
 // Modes use the CoDrone II values. Distances are metres, angles degrees, controls -100..100.
 using System;
 
@@ -16,6 +17,7 @@ public class DroneDevice
     public int controlSpeed = 3;
     public float angleRoll, anglePitch, angleYaw, gyroRoll, gyroPitch, gyroYaw, gyroBias = 2f;
     public float x, y, height, vx, vy;
+    public float tiltRoll, tiltPitch; // how a person holds the drone in the hand, motors off
     public float battery = 100, temperature = 25;
     public float flowX, flowY;
     public float flightTime;
@@ -80,8 +82,8 @@ public class DroneDevice
             angleYaw = (angleYaw + (yaw + trimYaw * 0.1f) * scale * 1.8f * dt + 360) % 360;
         }
         bool flying = mode == TAKEOFF || mode == FLIGHT;
-        float targetRoll = flying ? (roll + trimRoll * 0.1f) * scale * 0.3f : 0;
-        float targetPitch = flying ? (pitch + trimPitch * 0.1f) * scale * 0.3f : 0;
+        float targetRoll = flying ? (roll + trimRoll * 0.1f) * scale * 0.3f : MotorsOn ? 0 : tiltRoll;
+        float targetPitch = flying ? (pitch + trimPitch * 0.1f) * scale * 0.3f : MotorsOn ? 0 : tiltPitch;
         angleRoll += (targetRoll - angleRoll) * Math.Min(1, dt * 8);
         anglePitch += (targetPitch - anglePitch) * Math.Min(1, dt * 8);
         Flip(ref _fFlipRoll, ref angleRoll, dt);

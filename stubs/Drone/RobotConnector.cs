@@ -5,6 +5,7 @@
 // the drones in radio range, a drone leaving range) is set through the host.
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 
 public class RobotConnector : MonoBehaviour
@@ -53,10 +54,11 @@ public class RobotConnector : MonoBehaviour
         for (int i = 0; i < Motor.Length; i++) Motor[i] = new MotorData();
     }
 
+    // every port where a drone is plugged in, as the serial port list of the PC shows them
     public void PortSearch()
     {
-        portNames = new List<string>();
-        if (_strDevicePort != "") portNames.Add(_strDevicePort);
+        portNames = FindObjectsOfType(typeof(RobotConnector)).Cast<RobotConnector>()
+            .Select(c => c._strDevicePort).Where(p => p != "").Distinct().OrderBy(p => p).ToList();
         if (OnSearchCompleted != null) OnSearchCompleted(this, EventArgs.Empty);
     }
 
