@@ -74,6 +74,7 @@ public static class SceneBuilder
         BuildMiniGame(miniGame);
         BuildSimulator(game, sim, simProgram);
         FillWidgets();
+        PairLanguages();
         Scene.MakeAsset(program._goCellTemp);
         Scene.MakeAsset(sim._pfBullet);
         Scene.MakeAsset(sim._pfBlackBall);
@@ -253,6 +254,22 @@ public static class SceneBuilder
                 {
                     field.SetValue(script, Activator.CreateInstance(type));
                 }
+            }
+        }
+    }
+
+    /// <summary>Each English label that has a Chinese sprite beside it (_lblX and _sprCN_X) gets an Each_Language.</summary>
+    static void PairLanguages()
+    {
+        foreach (MonoBehaviour script in UnityEngine.Object.FindObjectsOfType(typeof(MonoBehaviour)).Cast<MonoBehaviour>().ToList())
+        {
+            foreach (FieldInfo field in script.GetType().GetFields().Where(f => f.Name.StartsWith("_sprCN_") && f.FieldType == typeof(UISprite)))
+            {
+                FieldInfo label = script.GetType().GetField("_lbl" + field.Name.Substring(7));
+                if (label == null || label.FieldType != typeof(UILabel)) continue;
+                Each_Language language = Add<Each_Language>("Language" + field.Name.Substring(6));
+                language._goEnglish = ((UILabel)label.GetValue(script)).gameObject;
+                language._goChinese = ((UISprite)field.GetValue(script)).gameObject;
             }
         }
     }

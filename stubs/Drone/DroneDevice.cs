@@ -52,7 +52,7 @@ public class DroneDevice
 
     public void Flip(float dRoll, float dPitch)
     {
-        if (mode != FLIGHT) return;
+        if (mode != FLIGHT || _fFlipRoll != 0 || _fFlipPitch != 0) return;
         _fFlipRoll += dRoll;
         _fFlipPitch += dPitch;
     }
