@@ -63,7 +63,7 @@ public class DroneDevice
         float scale = controlSpeed == 1 ? 0.3f : controlSpeed == 2 ? 0.7f : 1f;
         if (mode == TAKEOFF)
         {
-            height += 0.5f * dt;
+            height = Math.Min(0.8f, height + 0.5f * dt);
             if (height >= 0.8f) mode = FLIGHT;
         }
         else if (mode == LANDING)

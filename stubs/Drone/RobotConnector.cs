@@ -31,7 +31,7 @@ public class RobotConnector : MonoBehaviour
     // Rokit Drone Fighter
     public DroneDevice _Device = new DroneDevice();
     public int _nBattery, _nEnergy = 6, _nMissile = 10, _nFlightStatus, _nTeam;
-    public int _nLastEvent, _nHeadMode = 224, _nSkill = 208;
+    public int _nLastEvent, _nItem, _nHeadMode = 224, _nSkill = 208;
 
     // CoDrone over the BLE link board
     public List<string> _lstNearbyDrone = new List<string> { "PETRONE_5A3C -58", "PETRONE_9F10 -71" };
@@ -105,7 +105,8 @@ public class RobotConnector : MonoBehaviour
     {
         switch (gameEvent)
         {
-            case 16: if (_nMissile > 0) _nMissile--; break;
+            case 16: if (_nMissile > 0) _nMissile--; _nItem = gameEvent; break;
+            case 17: case 18: case 19: case 20: case 21: _nItem = gameEvent; break;
             case 161: _Device.Land(); break;
             case 177: _Device.angleYaw = 0; break;
             case 129: _Device.trimPitch--; break;
