@@ -166,6 +166,7 @@ public static class SceneBuilder
         sim._col2A = Trigger(Child(arena, "_col2A"), "Soccer2A").GetComponent<SphereCollider>();
         sim._col2B = Trigger(Child(arena, "_col2B"), "Soccer2B").GetComponent<SphereCollider>();
         sim._trBallLuncher = Child(arena, "_trBallLuncher").transform;
+        sim._trBallLuncher.localPosition = new Vector3(0, 0, 500);
         sim._trFirePoint = Child(sim._trBallLuncher.gameObject, "_trFirePoint").transform;
         sim._trBulletFire = Child(drones[0].gameObject, "_trBulletFire").transform;
 
