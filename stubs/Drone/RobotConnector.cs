@@ -8,23 +8,14 @@ using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 
-public class RobotConnector : MonoBehaviour
+public class RobotConnector : SerialLink
 {
     public class MotorData { public int forward; public int reverse; }
     public class StateData { public int battery; public int modePetrone = 16; }
     public class DeviceData { public string DeviceName = ""; public int Rssi; public int DeviceNumber = 255; }
 
-    public event EventHandler OnConnected;
-    public event EventHandler OnConnectionFailed;
-    public event EventHandler OnDisconnected;
-    public event EventHandler OnSearchCompleted;
-
     // the USB link
-    public string _strDevicePort = "/dev/ttyUSB0";
-    public string portName = "";
-    public List<string> portNames = new List<string>();
     public int baudrate = 115200;
-    public bool _opened;
     public int ConnectOk;
     public EDroneType _eCurDroneType;
 
@@ -55,33 +46,22 @@ public class RobotConnector : MonoBehaviour
     }
 
     // every port where a drone is plugged in, as the serial port list of the PC shows them
-    public void PortSearch()
+    protected override List<string> ListPorts()
     {
-        portNames = FindObjectsOfType(typeof(RobotConnector)).Cast<RobotConnector>()
+        return FindObjectsOfType(typeof(RobotConnector)).Cast<RobotConnector>()
             .Select(c => c._strDevicePort).Where(p => p != "").Distinct().OrderBy(p => p).ToList();
-        if (OnSearchCompleted != null) OnSearchCompleted(this, EventArgs.Empty);
     }
 
-    public void Connect()
+    protected override void Opened()
     {
-        _opened = portName != "" && portName == _strDevicePort;
-        if (!_opened)
-        {
-            if (OnConnectionFailed != null) OnConnectionFailed(this, EventArgs.Empty);
-            return;
-        }
         ConnectOk = _eCurDroneType == EDroneType.DRONE_FIGHTER ? 1 : 0;
-        if (OnConnected != null) OnConnected(this, EventArgs.Empty);
     }
 
-    public void Disconnect()
+    protected override void Closed()
     {
-        if (!_opened) return;
-        _opened = false;
         ConnectOk = 0;
         LinkStateConnected = 0;
         Scanning = 0;
-        if (OnDisconnected != null) OnDisconnected(this, EventArgs.Empty);
     }
 
     // Rokit control packet: sticks and one event byte; the drone answers with its status.

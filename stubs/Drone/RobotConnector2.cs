@@ -4,11 +4,9 @@
 // The sticks (quad8) go out every frame; the drone answers with the packets the game asks
 // for (state, trims and count always; motion, flow, range, altitude as the sensor panels
 // choose), and each packet received turns the game's gear (main.ReceivePacket).
-using System;
-using System.Collections.Generic;
 using UnityEngine;
 
-public class RobotConnector2 : MonoBehaviour
+public class RobotConnector2 : SerialLink
 {
     public class Quad8 { public sbyte roll, pitch, yaw, throttle; }
     public class State { public int battery; public int controlSpeed = 3; public int modeFlight = DroneDevice.READY; }
@@ -18,16 +16,7 @@ public class RobotConnector2 : MonoBehaviour
     public class Range { public int front, left, right; }
     public class Flow { public float x, y; }
 
-    public event EventHandler OnConnected;
-    public event EventHandler OnConnectionFailed;
-    public event EventHandler OnDisconnected;
-    public event EventHandler OnSearchCompleted;
-
     public main _main;
-    public string _strDevicePort = "/dev/ttyUSB0";
-    public string portName = "";
-    public List<string> portNames = new List<string>();
-    public bool _opened;
     public DroneDevice _Device = new DroneDevice();
 
     public int takeoffPressed, landingPressed, stopPressed, trimPressed, clearbiasPressed, SpeedPressed, lightSend, Count;
@@ -45,27 +34,6 @@ public class RobotConnector2 : MonoBehaviour
     public Flow flow = new Flow();
     public Vector3 position;
     float _fOldFlowX, _fOldFlowY;
-
-    public void PortSearch()
-    {
-        portNames = new List<string>();
-        if (_strDevicePort != "") portNames.Add(_strDevicePort);
-        if (OnSearchCompleted != null) OnSearchCompleted(this, EventArgs.Empty);
-    }
-
-    public void Connect()
-    {
-        _opened = portName != "" && portName == _strDevicePort;
-        if (_opened && OnConnected != null) OnConnected(this, EventArgs.Empty);
-        if (!_opened && OnConnectionFailed != null) OnConnectionFailed(this, EventArgs.Empty);
-    }
-
-    public void Disconnect()
-    {
-        if (!_opened) return;
-        _opened = false;
-        if (OnDisconnected != null) OnDisconnected(this, EventArgs.Empty);
-    }
 
     // a command field counts down each frame it is sent; the drone acts on the first one
     bool Sent(ref int command)

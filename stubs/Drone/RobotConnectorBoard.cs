@@ -3,21 +3,10 @@
 // remotes it hears, port C bits) are what the person does with the physical sticks and
 // buttons, so the host sets them; they come through while the board is connected and in
 // monitoring mode (Send_DummyCode), else they read centred and released.
-using System;
-using System.Collections.Generic;
 using UnityEngine;
 
-public class RobotConnectorBoard : MonoBehaviour
+public class RobotConnectorBoard : SerialLink
 {
-    public event EventHandler OnConnected;
-    public event EventHandler OnConnectionFailed;
-    public event EventHandler OnDisconnected;
-    public event EventHandler OnSearchCompleted;
-
-    public string _strDevicePort = "/dev/ttyACM0";
-    public string portName = "";
-    public List<string> portNames = new List<string>();
-    public bool _opened;
     public bool _bIsMonitoring;
 
     public int _LX, _LY, _RX, _RY;
@@ -27,26 +16,9 @@ public class RobotConnectorBoard : MonoBehaviour
     public string _strPortC = "00000000";
     public int[] _nADC = { 512, 512, 512, 512, 512, 512, 512, 512 };
 
-    public void PortSearch()
+    protected override void Closed()
     {
-        portNames = new List<string>();
-        if (_strDevicePort != "") portNames.Add(_strDevicePort);
-        if (OnSearchCompleted != null) OnSearchCompleted(this, EventArgs.Empty);
-    }
-
-    public void Connect()
-    {
-        _opened = portName != "" && portName == _strDevicePort;
-        if (_opened && OnConnected != null) OnConnected(this, EventArgs.Empty);
-        if (!_opened && OnConnectionFailed != null) OnConnectionFailed(this, EventArgs.Empty);
-    }
-
-    public void Disconnect()
-    {
-        if (!_opened) return;
-        _opened = false;
         _bIsMonitoring = false;
-        if (OnDisconnected != null) OnDisconnected(this, EventArgs.Empty);
     }
 
     public void Send_DummyCode()
