@@ -159,6 +159,8 @@ public class FlightTests : GameTest
         Run("release UpArrow\nrelease Tab\nwait 1");
         Assert.True(Mathf.Abs(codrone2.motion.anglePitch) < 5);
         Assert.False(game._sprIconFlip.enabled);
+        Run("click main.PressKey_Flip\nclick main.PressKey_Left\nwait 0.1\nclick main.ReleaseKey_Left\nclick main.ReleaseKey_Flip");
+        Assert.True(Mathf.Abs(codrone2.motion.angleRoll) > 30);
     }
 
     [Fact]

@@ -213,6 +213,10 @@ public class SimulatorTests : GameTest
         Run("set SimulationManager._fSoccerTime 0.5\nwait 0.6");
         Assert.False(sim._bIsGamePlay);
         Assert.Equal("00:00:00", sim._lblSoccerTime.text);
+        Run("press F2\nwait\nrelease F2\nwait");
+        Assert.Equal(1, sim._nBG);
+        Assert.True(sim._trTargetBall.gameObject.activeSelf);
+        Assert.False(sim._Each_SimDrone4.gameObject.activeSelf);
     }
 
     [Fact]
