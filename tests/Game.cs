@@ -22,7 +22,13 @@ public abstract class GameTest : IDisposable
     /// <summary>Runs host commands, one a line.</summary>
     protected void Run(string commands)
     {
-        foreach (string line in commands.Split('\n')) host.Execute(line);
+        foreach (string line in commands.Split('\n'))
+        {
+            StringWriter output = new StringWriter();
+            host.Output = output;
+            host.Execute(line);
+            Assert.DoesNotContain("error:", output.ToString());
+        }
     }
 
     protected string Show(string path)
