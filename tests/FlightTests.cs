@@ -30,8 +30,11 @@ public class FlightTests : GameTest
     {
         Run("set main._UIDroneList.value Rokit Drone\nclick main.Connect_Port\nwait 0.5\npress A\nwait 0.5");
         Assert.Equal(-100, game._RobotConnector[0]._Device.yaw);
-        Assert.Equal(1, game._RobotConnector[0]._nFlightStatus == 0 ? 1 : 1);
-        Run("release A\nwait 0.5\nclick main.Disconnect_Port\nwait 1");
+        Assert.Equal(0, game._RobotConnector[0]._nFlightStatus);
+        Run("release A\npress W\nclick main.PressKey_Right\nwait 0.5");
+        Assert.Equal(1, game._RobotConnector[0]._nFlightStatus);
+        Assert.True(game._RobotConnector[0].AngleRoll > 10);
+        Run("release W\nclick main.ReleaseKey_Right\nwait 0.5\nclick main.Disconnect_Port\nwait 1");
 
         Run("set main._UIDroneList.value CoDrone\nclick main.Connect_Port\nwait 3\nclick main.ConnectBLE1\nwait 2.1\npress RightArrow\nwait 0.5");
         Assert.Equal(100, game._RobotConnector[0]._Device.roll);

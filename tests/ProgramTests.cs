@@ -69,13 +69,17 @@ public class ProgramTests : GameTest
     }
 
     [Fact]
-    public void LandingEndsPlay()
+    public void LandingEndsPlayAndRecordingWaitsForPlayAndTwin()
     {
         Run("click ProgramManager.Add_Cell\nclick ProgramManager.SetMoveArrow_Left\nset ProgramManager._lblTimeBox.text 500\nclick ProgramManager.Set_Time");
         Run("click ProgramManager.ProgramPlayToggle\nwait 0.2\nclick main.Landing");
         Assert.False(program._bIsProgramPlay);
-        Run("click ProgramManager.ProgramPlayToggle\nclick ProgramManager.ProgramPlayToggle");
+        Run("click ProgramManager.ProgramPlayToggle\nclick ProgramManager.REC");
+        Assert.True(program._bIsProgramPlay);
+        Assert.False(program._bIsREC);
+        Run("click GroupControlManager.Mode_Twin\nclick ProgramManager.REC\nclick ProgramManager.ProgramPlayToggle");
         Assert.False(program._bIsProgramPlay);
+        Assert.False(program._bIsREC);
     }
 
     static void AnswerFileDialog(string keys)
