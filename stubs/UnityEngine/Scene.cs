@@ -2,7 +2,8 @@
 // the scene loads (or a component is created in it), Start before a component's first update
 // while it is enabled and active, then per frame FixedUpdate, the physics step, Update, due
 // Invokes and LateUpdate; OnApplicationQuit on quit. Messages are found on the class or its
-// bases, public or not. Frames are fixed at 0.02 s of game time. The host drives it.
+// bases, public or not. Objects created during a frame join from the next frame, as in Unity.
+// Frames are fixed at 0.02 s of game time. The host drives it.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -58,11 +59,12 @@ namespace UnityEngine
         public static void Frame()
         {
             Clock += Time.fixedDeltaTime;
-            Pass("FixedUpdate");
+            List<MonoBehaviour> live = Behaviours();
+            Pass(live, "FixedUpdate");
             Physics.Step();
-            Pass("Update");
-            RunInvokes();
-            Pass("LateUpdate");
+            Pass(live, "Update");
+            RunInvokes(live);
+            Pass(live, "LateUpdate");
             Input.EndFrame();
         }
 
@@ -71,14 +73,14 @@ namespace UnityEngine
             foreach (MonoBehaviour b in Behaviours()) Send(b, "OnApplicationQuit");
         }
 
-        static IEnumerable<MonoBehaviour> Behaviours()
+        static List<MonoBehaviour> Behaviours()
         {
             return Objects.ToList().SelectMany(go => go.Components.OfType<MonoBehaviour>()).ToList();
         }
 
-        static void Pass(string message)
+        static void Pass(List<MonoBehaviour> live, string message)
         {
-            foreach (MonoBehaviour b in Behaviours())
+            foreach (MonoBehaviour b in live)
             {
                 if (b._bDestroyed || !b.enabled || !b.gameObject.activeInHierarchy) continue;
                 if (!b._bStarted)
@@ -91,9 +93,9 @@ namespace UnityEngine
             }
         }
 
-        static void RunInvokes()
+        static void RunInvokes(List<MonoBehaviour> live)
         {
-            foreach (MonoBehaviour b in Behaviours())
+            foreach (MonoBehaviour b in live)
             {
                 while (!b._bDestroyed)
                 {
