@@ -83,7 +83,7 @@ public class Host
     {
         object owner;
         string member = Split(path, out owner);
-        return Index(Get(owner, member.Split('[')[0]), member);
+        return Follow(owner, member);
     }
 
     static void Key(string key, bool pressed)
@@ -104,11 +104,10 @@ public class Host
     {
         object owner;
         string member = Split(path, out owner);
-        int bracket = member.IndexOf('[');
-        if (bracket >= 0)
+        int i = Position(member);
+        if (i >= 0)
         {
-            IList list = (IList)Get(owner, member.Substring(0, bracket));
-            int i = int.Parse(member.Substring(bracket + 1).TrimEnd(']'));
+            IList list = (IList)Get(owner, member.Split('[')[0]);
             list[i] = Convert(value, list[i] == null ? typeof(string) : list[i].GetType());
             return;
         }
@@ -134,7 +133,7 @@ public class Host
         owner = Root(segments[0]);
         for (int i = 1; i < segments.Length - 1; i++)
         {
-            owner = Index(Get(owner, segments[i].Split('[')[0]), segments[i]);
+            owner = Follow(owner, segments[i]);
             if (owner == null) throw new NullReferenceException(string.Join(".", segments.Take(i + 1)) + " is null");
         }
         return segments.Length > 1 ? segments[segments.Length - 1] : "";
@@ -163,11 +162,22 @@ public class Host
         return property.GetValue(target);
     }
 
+    /// <summary>One path segment: a member, then its [index] if the segment has one.</summary>
+    static object Follow(object owner, string segment)
+    {
+        return Index(Get(owner, segment.Split('[')[0]), segment);
+    }
+
     static object Index(object value, string segment)
     {
+        int i = Position(segment);
+        return i < 0 ? value : ((IList)value)[i];
+    }
+
+    static int Position(string segment)
+    {
         int bracket = segment.IndexOf('[');
-        if (bracket < 0) return value;
-        return ((IList)value)[int.Parse(segment.Substring(bracket + 1).TrimEnd(']'))];
+        return bracket < 0 ? -1 : int.Parse(segment.Substring(bracket + 1).TrimEnd(']'));
     }
 
     static object Convert(string value, Type type)

@@ -29,10 +29,11 @@ public class DroneDevice
     public int MotorSpeed { get { return MotorsOn ? (int)Math.Max(0, 2000 + throttle * 10) : 0; } }
     public float Pressure { get { return 101325f - height * 12f; } }
 
-    public void TakeOff()
+    /// <summary>Starts the motors: a CoDrone climbs to hover height (TAKEOFF), a Rokit flies at once (FLIGHT).</summary>
+    public void TakeOff(int toMode = TAKEOFF)
     {
         if (mode != READY || battery <= 0) return;
-        mode = TAKEOFF;
+        mode = toMode;
         takeOffs++;
     }
 
@@ -86,8 +87,8 @@ public class DroneDevice
         float targetPitch = flying ? (pitch + trimPitch * 0.1f) * scale * 0.3f : MotorsOn ? 0 : tiltPitch;
         angleRoll += (targetRoll - angleRoll) * Math.Min(1, dt * 8);
         anglePitch += (targetPitch - anglePitch) * Math.Min(1, dt * 8);
-        Flip(ref _fFlipRoll, ref angleRoll, dt);
-        Flip(ref _fFlipPitch, ref anglePitch, dt);
+        Turn(ref _fFlipRoll, ref angleRoll, dt);
+        Turn(ref _fFlipPitch, ref anglePitch, dt);
         if (flying)
         {
             double h = angleYaw * Math.PI / 180;
@@ -107,7 +108,7 @@ public class DroneDevice
         gyroYaw = (((angleYaw - oldYaw + 540) % 360) - 180) / dt + gyroBias;
     }
 
-    static void Flip(ref float remaining, ref float angle, float dt)
+    static void Turn(ref float remaining, ref float angle, float dt)
     {
         if (remaining == 0) return;
         float turn = Math.Sign(remaining) * Math.Min(Math.Abs(remaining), 720 * dt);

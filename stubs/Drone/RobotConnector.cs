@@ -69,11 +69,7 @@ public class RobotConnector : SerialLink
     {
         if (!_opened) return;
         SetControl(roll, pitch, yaw, throttle);
-        if (throttle > 0 && _Device.mode == DroneDevice.READY && _Device.battery > 0)
-        {
-            _Device.mode = DroneDevice.FLIGHT;
-            _Device.takeOffs++;
-        }
+        if (throttle > 0) _Device.TakeOff(DroneDevice.FLIGHT);
         if (gameEvent != 0 && gameEvent != _nLastEvent) ApplyEvent(gameEvent);
         _nLastEvent = gameEvent;
         _nBattery = (int)(_Device.battery * 2);
