@@ -3,7 +3,6 @@
 // template, the mini-games and the simulator under main._goSimulationGroup. Widgets that only
 // one script refers to are created for it by FillWidgets. The host and the tests both use it.
 using System;
-using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
