@@ -114,6 +114,7 @@ public static class SceneBuilder
     static void BuildSimulator(main game, SimulationManager sim, SimulationProgramManager simProgram)
     {
         GameObject arena = game._goSimulationGroup = new GameObject("_goSimulationGroup");
+        arena.transform.localScale = Vector3.one * (1 / 300f); // one arena unit is 1/300 of a world unit
         sim._simulationProgramManager = simProgram;
         SimulationConnect[] connects = new SimulationConnect[4];
         Each_SimDrone[] drones = new Each_SimDrone[4];

@@ -59,6 +59,13 @@ public class SimulatorTests : GameTest
         StartSim("Rokit Drone");
         Run("press LeftShift\nwait\nrelease LeftShift\nwait 2");
         Assert.Equal(EDroneState.FLY, drone._eDroneState);
+        float start = drone._trDrone.localPosition.z;
+        Run("press UpArrow\nwait 1\nrelease UpArrow\nwait 1");
+        float rc = drone._trDrone.localPosition.z - start;
+        Assert.True(rc > 100);
+        start = drone._trDrone.localPosition.z;
+        Run("click SimulationManager.Change_RCMode\npress UpArrow\nwait 1\nrelease UpArrow\nwait 1");
+        Assert.InRange(drone._trDrone.localPosition.z - start, rc * 0.95f, rc * 1.05f);
         Run("press Space\nwait\nrelease Space\nwait 0.1\npress Space\nwait\nrelease Space");
         Assert.Equal(EDroneState.STOP, drone._eDroneState);
         Assert.Equal(2f, drone._rbDrone.drag);
@@ -117,7 +124,7 @@ public class SimulatorTests : GameTest
         Assert.Equal("0", sim._lblCount.text);
         target = sim._trTargetBall.localPosition;
         Run("wait 1");
-        Assert.NotEqual(target, sim._trTargetBall.localPosition);
+        Assert.InRange(Vector3.Distance(target, sim._trTargetBall.localPosition), 50, 61);
         Run("contact SimulationManager._Each_SimDrone1 SimulationManager._goTargetBall");
         Assert.Equal("1", sim._lblCount.text);
         Run("click SimulationManager.ChangeTargetMode");
@@ -247,6 +254,8 @@ public class SimulatorTests : GameTest
         Run("set RobotConnectorBoard_1._strDevicePort \"\"\nwait 0.5\nclick SimulationManager._SimulationConnect_1.Connect_Port");
         Assert.Equal("Fail", connect._lblDisconnect.text);
         Assert.True(connect._iconConnectFail.gameObject.activeSelf);
+        Run("click SimulationManager._SimulationConnect_1.Disconnect_Port\nwait");
+        Assert.True(connect._BtnConnect.activeSelf);
         Run("wait 5.1");
         Assert.False(connect._iconConnectFail.gameObject.activeSelf);
     }

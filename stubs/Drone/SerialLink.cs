@@ -1,5 +1,6 @@
 // Stand-in for the USB serial link shared by the RobotConnector libraries: the ports found, the
-// one chosen, opening it when a device sits there and closing it, with their events.
+// one chosen, opening it when a device sits there and closing it, with their events: every
+// Disconnect is answered with OnDisconnected, as the library's callers rely on.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -39,9 +40,8 @@ public class SerialLink : MonoBehaviour
 
     public void Disconnect()
     {
-        if (!_opened) return;
+        if (_opened) Closed();
         _opened = false;
-        Closed();
         if (OnDisconnected != null) OnDisconnected(this, EventArgs.Empty);
     }
 

@@ -7,7 +7,7 @@ public class Bullet : MonoBehaviour
 
     void FixedUpdate()
     {
-        transform.Translate(Vector3.forward * _fSpeed, Space.Self);
+        transform.localPosition += transform.localRotation * Vector3.forward * _fSpeed; // arena units
 
         if (Mathf.Abs(transform.localPosition.x) > 600 || transform.localPosition.y < -100 || transform.localPosition.y > 1100 ||
             transform.localPosition.z < -100 || transform.localPosition.z > 1100)
