@@ -73,10 +73,13 @@ public static class SceneBuilder
         BuildMiniGame(miniGame);
         BuildSimulator(game, sim, simProgram);
         FillWidgets();
-        PairLanguages();
+        DrawCellTemplate(program._goCellTemp.GetComponent<Each_Cell>());
+        foreach (ProgramManager cells in new[] { program, simProgram }) cells._trGrid.gameObject.AddComponent<UIGrid>().cellHeight = 56;
+        sensors._scrAltSlide.onChange.Add(sensors.ChangeAltSlide);
         Scene.MakeAsset(program._goCellTemp);
         Scene.MakeAsset(sim._pfBullet);
         Scene.MakeAsset(sim._pfBlackBall);
+        PairLanguages(); // once the prefabs are assets: a cell switches its own labels
         return game;
     }
 
@@ -86,6 +89,25 @@ public static class SceneBuilder
         cell._UIDragDropItem = cell.gameObject.AddComponent<UIDragDropItem>();
         cell._colCell = cell.gameObject.AddComponent<BoxCollider>();
         return cell.gameObject;
+    }
+
+    /// <summary>The cell prefab is an Up cell, pressed, time 0.00; its English labels switch with its Chinese sprites.</summary>
+    static void DrawCellTemplate(Each_Cell cell)
+    {
+        foreach (FieldInfo arrow in typeof(Each_Cell).GetFields().Where(f => f.Name.StartsWith("_sprArrow_")))
+            ((UISprite)arrow.GetValue(cell)).enabled = arrow.Name == "_sprArrow_U";
+        cell._sprCN_ResetYaw.enabled = false;
+        cell._lblMoveName.text = "Up";
+        cell._sprCN_ArrowName.spriteName = "CN_Up";
+        cell._lblOnOff.text = "Press";
+        cell._sprCN_OnOff.spriteName = "CN_Press";
+        cell._lblTime.text = "0.00";
+        cell._each_Language[0]._goEnglish = cell._lblMoveName.gameObject;
+        cell._each_Language[0]._goChinese = cell._sprCN_ArrowName.gameObject;
+        cell._each_Language[1]._goEnglish = cell._lblOnOff.gameObject;
+        cell._each_Language[1]._goChinese = cell._sprCN_OnOff.gameObject;
+        cell._each_Language[2]._goEnglish = null;
+        cell._each_Language[2]._goChinese = cell._sprCN_ResetYaw.gameObject;
     }
 
     static void BuildMiniGame(MiniGameManager miniGame)

@@ -75,9 +75,12 @@ public class PanelTests : GameTest
     [Fact]
     public void BottomSensorHoldsTheChosenHeight()
     {
-        Run("click main.Connect_Port\nwait 0.5\n" + TakeOff + "\nclick CoDronSensorManager.OnOff_BottomSensorBox");
+        Run("click main.Connect_Port\nwait 0.5\n" + TakeOff + "\nwait 1\nclick CoDronSensorManager.OnOff_BottomSensorBox");
         Assert.True(sensors._goBottomSensorBox.activeSelf);
-        Run("set CoDronSensorManager._scrAltSlide.value 1\nclick CoDronSensorManager.ChangeAltSlide\nwait 0.1");
+        Assert.Equal("80 Cm", sensors._lblAlt.text);
+        Run("wait 2");
+        Assert.InRange(codrone2._Device.height, 0.75f, 0.85f);
+        Run("set CoDronSensorManager._scrAltSlide.value 1\nwait 0.1");
         Assert.Equal("150 Cm", sensors._lblAlt.text);
         Assert.Equal(30, codrone2.quad8.throttle);
         Run("wait 5");

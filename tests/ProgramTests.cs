@@ -1,5 +1,6 @@
 using System.Diagnostics;
 using System.IO;
+using System.Linq;
 using System.Text;
 using UnityEngine;
 using Xunit;
@@ -14,6 +15,9 @@ public class ProgramTests : GameTest
     {
         Run("press Insert\nwait\nrelease Insert\nclick ProgramManager.Add_Cell\nclick ProgramManager.Add_Cell");
         Assert.Equal(3, program._lstCell.Count);
+        Assert.Equal("Up", program._lstCell[2]._lblMoveName.text);
+        Assert.True(program._lstCell[2]._sprArrow_U.enabled);
+        Assert.False(program._lstCell[2]._sprArrow_D.enabled);
         Assert.True(program._lstCell[2]._sprSelectMark.enabled);
         Assert.False(program._lstCell[1]._sprSelectMark.enabled);
         Run("click ProgramManager.SetMoveArrow_RightTurn\nset ProgramManager._lblTimeBox.text 150\nclick ProgramManager.Set_Time\nclick ProgramManager.Set_OnOff");
@@ -32,6 +36,9 @@ public class ProgramTests : GameTest
         Assert.False(program._goCellEdit.activeSelf);
         Run("click ProgramManager.Delete_Cell");
         Assert.Equal(2, program._lstCell.Count);
+
+        Run("wait\nclick ProgramManager.Add_Cell\nclick ProgramManager.SetMoveArrow_Forward\nclick ProgramManager._lstCell[0].SelectMark\nclick ProgramManager.Delete_Cell\nwait");
+        Assert.Equal(new[] { EMove.LANDING, EMove.FORWARD }, program._lstCell.Select(c => c._eCurMove).ToArray());
     }
 
     [Fact]
@@ -40,6 +47,7 @@ public class ProgramTests : GameTest
         Run("click ProgramManager.REC\nwait 0.3\npress W\nwait 0.5\nrelease W\nwait 0.2\npress LeftShift\nwait\nrelease LeftShift\nclick ProgramManager.REC");
         Assert.Equal(3, program._lstCell.Count);
         Assert.Equal(EMove.UP, program._lstCell[0]._eCurMove);
+        Assert.Equal("Up", program._lstCell[0]._lblMoveName.text);
         Assert.True(program._lstCell[0]._bIsOn);
         Assert.InRange(program._lstCell[0]._nTime, 28, 32);
         Assert.False(program._lstCell[1]._bIsOn);
@@ -155,9 +163,11 @@ public class ProgramTests : GameTest
     {
         Run("click main.Connect_Port\nwait 0.5\npress LeftShift\nwait\nrelease LeftShift\nwait 2\nclick MiniGameManager.MiniGame_OnOff\nwait 1");
         Assert.False(game._MiniGameManager._bIsMiniGame);
-        Run("click main.Disconnect_Port\nwait 1\nset main._UIDroneList.value CoDrone\nclick main.Connect_Port\nwait 3\nclick main.ConnectBLE1\nwait 2.1");
+        Run("press Space\nwait\nrelease Space\nwait 3\nclick main.Disconnect_Port\nwait 1\nset main._UIDroneList.value CoDrone\nclick main.Connect_Port\nwait 3\nclick main.ConnectBLE1\nwait 2.1");
         Run("press LeftShift\nwait\nrelease LeftShift\nwait 2\nclick MiniGameManager.MiniGame_OnOff\nwait 1");
         Assert.False(game._MiniGameManager._bIsMiniGame);
         Assert.False(game._MiniGameManager._goMiniGame.activeSelf);
+        Run("press Space\nwait\nrelease Space\nwait 3\nclick MiniGameManager.MiniGame_OnOff\nwait 1");
+        Assert.True(game._MiniGameManager._bIsMiniGame);
     }
 }

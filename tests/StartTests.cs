@@ -48,11 +48,16 @@ public class StartTests : GameTest
         Assert.NotEmpty(game._arrEach_language);
         Assert.True(pair._goChinese.activeSelf);
         Assert.False(pair._goEnglish.activeSelf);
-        Assert.True(game._ProgramManager._lstCell[0]._each_Language[2]._goChinese.activeSelf);
+        Each_Cell cell = game._ProgramManager._lstCell[0];
+        Assert.True(cell._sprCN_ResetYaw.gameObject.activeSelf);
+        Assert.False(cell._lblMoveName.gameObject.activeSelf);
+        Assert.True(cell._sprCN_ArrowName.gameObject.activeSelf);
 
         Run("press F1\nwait\nrelease F1");
         Assert.True(pair._goEnglish.activeSelf);
-        Assert.False(game._ProgramManager._lstCell[0]._each_Language[2]._goChinese.activeSelf);
+        Assert.False(cell._sprCN_ResetYaw.gameObject.activeSelf);
+        Assert.True(cell._lblOnOff.gameObject.activeSelf);
+        Assert.False(cell._sprCN_OnOff.gameObject.activeSelf);
         Assert.Equal(ELanguage.ENGLISH, game._eCurLanguage);
     }
 

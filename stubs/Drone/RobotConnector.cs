@@ -195,7 +195,7 @@ public class RobotConnector : SerialLink
         }
         else if (request == 14)
         {
-            foreach (MotorData m in Motor) m.forward = _Device.MotorSpeed;
+            ReadMotor();
         }
         else if (request == 20)
         {
@@ -217,6 +217,11 @@ public class RobotConnector : SerialLink
         GyroRoll = (int)(_Device.gyroRoll * 182.044f);
         GyroPitch = (int)(_Device.gyroPitch * 182.044f);
         GyroYaw = (int)(_Device.gyroYaw * 182.044f);
+    }
+
+    void ReadMotor()
+    {
+        foreach (MotorData m in Motor) m.forward = _Device.MotorSpeed;
     }
 
     void ReadTrim()
@@ -243,6 +248,7 @@ public class RobotConnector : SerialLink
             ConnectOk = 0;
         }
         if (_eCurDroneType == EDroneType.DRONE_FIGHTER || LinkStateConnected == 1) _Device.Step(Time.deltaTime);
+        if (LinkStateConnected == 1) ReadMotor(); // a linked CoDrone keeps reporting its motors
         if (_bIsMiniGame) ReadImu();
     }
 
