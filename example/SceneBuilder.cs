@@ -99,9 +99,8 @@ public static class SceneBuilder
         cell._sprCN_ResetYaw.enabled = false;
         cell._lblMoveName.text = "Up";
         cell._sprCN_ArrowName.spriteName = "CN_Up";
-        cell._lblOnOff.text = "Press";
-        cell._sprCN_OnOff.spriteName = "CN_Press";
-        cell._lblTime.text = "0.00";
+        cell.Set_OnOff(true);
+        cell.Set_Time(0);
         cell._each_Language[0]._goEnglish = cell._lblMoveName.gameObject;
         cell._each_Language[0]._goChinese = cell._sprCN_ArrowName.gameObject;
         cell._each_Language[1]._goEnglish = cell._lblOnOff.gameObject;
