@@ -39,6 +39,10 @@ public class ProgramTests : GameTest
 
         Run("wait\nclick ProgramManager.Add_Cell\nclick ProgramManager.SetMoveArrow_Forward\nclick ProgramManager._lstCell[0].SelectMark\nclick ProgramManager.Delete_Cell\nwait");
         Assert.Equal(new[] { EMove.LANDING, EMove.FORWARD }, program._lstCell.Select(c => c._eCurMove).ToArray());
+
+        Run("set main._UIDroneList.value Rokit Drone\nclick ProgramManager.Add_Cell\nclick ProgramManager.SetMoveArrow_ResetYaw\nclick ProgramManager.SetMoveArrow_Left");
+        Assert.True(program._lstCell[2]._sprCN_ArrowName.enabled);
+        Assert.False(program._lstCell[2]._sprCN_ResetYaw.enabled);
     }
 
     [Fact]
@@ -82,8 +86,9 @@ public class ProgramTests : GameTest
         Run("click ProgramManager.Add_Cell\nclick ProgramManager.SetMoveArrow_Left\nset ProgramManager._lblTimeBox.text 500\nclick ProgramManager.Set_Time");
         Run("click ProgramManager.ProgramPlayToggle\nwait 0.2\nclick main.Landing");
         Assert.False(program._bIsProgramPlay);
-        Run("click ProgramManager.ProgramPlayToggle\nclick ProgramManager.REC");
+        Run("click ProgramManager.ProgramPlayToggle\nclick ProgramManager.REC\npress Insert\nwait\nrelease Insert");
         Assert.True(program._bIsProgramPlay);
+        Assert.Single(program._lstCell);
         Assert.False(program._bIsREC);
         Run("click GroupControlManager.Mode_Twin\nclick ProgramManager.REC\nclick ProgramManager.ProgramPlayToggle");
         Assert.False(program._bIsProgramPlay);

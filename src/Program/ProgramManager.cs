@@ -589,6 +589,9 @@ public class ProgramManager : MonoBehaviour {
 
 
 	public void Update_HotKey(){
+		if(_bIsProgramPlay || _bIsREC)
+			return;
+
 		//Add Cell
 		if(Input.GetKeyDown(KeyCode.Insert)){
 			Add_Cell();

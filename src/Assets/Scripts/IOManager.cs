@@ -129,7 +129,11 @@ public class IOManager : MonoBehaviour {
                 break;
             }
 
-            _lstLoadData[i]._nTime = System.Convert.ToInt32(_strData[0]);
+            if (!int.TryParse(_strData[0], out _lstLoadData[i]._nTime))
+            {
+                bIsInputError = true;
+                break;
+            }
 
             switch (_strData[1])
             {

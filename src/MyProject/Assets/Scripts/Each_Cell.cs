@@ -81,6 +81,8 @@ public class Each_Cell : MonoBehaviour {
         _sprArrow_RY.enabled = false;
         _sprArrow_TO.enabled = false;
         _sprArrow_LD.enabled = false;
+        _sprCN_ArrowName.enabled = true;
+        _sprCN_ResetYaw.enabled = false;
 
         _goGrpOnOffSet.SetActive (true);
 
