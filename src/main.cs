@@ -2189,7 +2189,7 @@ public class main : MonoBehaviour
                     _lblBLE_Distance[i].text = (_RobotConnector[_GroupControlManager._nCurConnectDrone - 1].Devices[i].Rssi - 65536).ToString();
 
                     string tmpBook = PlayerPrefs.GetString("BookMark");
-                    string tmpSave = _RobotConnector[_GroupControlManager._nCurConnectDrone - 1].Devices[i].DeviceName.Substring(0, tmpBook.Length);
+                    string tmpSave = _RobotConnector[_GroupControlManager._nCurConnectDrone - 1].Devices[i].DeviceName.Substring(0, Math.Min(tmpBook.Length, _RobotConnector[_GroupControlManager._nCurConnectDrone - 1].Devices[i].DeviceName.Length));
 
                     if (tmpBook == tmpSave && PlayerPrefs.HasKey("BookMark"))
                     {
@@ -3848,7 +3848,7 @@ public class main : MonoBehaviour
                     return;
                 }
             }
-            else if (_RobotConnector2[0]._opened == true && _eCurDroneType[0] == EDroneType.CODRONE2)
+            else if (_RobotConnector2[i]._opened == true && _eCurDroneType[i] == EDroneType.CODRONE2)
             {
                 if (_GroupControlManager._bIsTwinControl == true)
                 {

@@ -75,6 +75,7 @@ public class ConnectTests : GameTest
     [Fact]
     public void CoDroneBleScanConnectBookmarkAndReconnect()
     {
+        PlayerPrefs.SetString("BookMark", "PETRONE_9F10_B");
         Run("set main._UIDroneList.value CoDrone\nclick main.Connect_Port\nwait 3");
         Assert.True(game._goBLE_Button[1].activeSelf);
         Assert.False(game._goBLE_Button[2].activeSelf);

@@ -147,7 +147,11 @@ public class PanelTests : GameTest
         Run("press BackQuote\nwait\nrelease BackQuote\npress W\nwait 0.5\nrelease W");
         Assert.True(game._GroupControlManager._bIsUseDrone[0]);
         Assert.Equal(100, game._RobotConnector[0]._Device.throttle);
-        Run("click GroupControlManager.Mode_normal\nwait 1");
+
+        Run("click GroupControlManager.Select_ConnectDron_3\nset main._UIDroneList.value CoDrone II\nset main._UIPortList.value /dev/ttyUSB2\nclick main.Connect_Port");
+        Run("press Alpha3\nwait\nrelease Alpha3\npress W\nwait 0.5");
+        Assert.Equal(60, game._RobotConnector2[2].quad8.throttle);
+        Run("release W\nclick GroupControlManager.Mode_normal\nwait 1");
         Assert.Equal(new Vector3(0, 0, 0), game._GroupControlManager._autoMoveGame.transform.localPosition);
     }
 
