@@ -4005,6 +4005,7 @@ public class main : MonoBehaviour
         else if (_RobotConnector[_GroupControlManager._nCurConnectDrone - 1].portNames.Count == 0)
         {
             _UIPortList.items.Add("");
+            _UIPortList.value = "";
         }
 
         Invoke("Clear_ProhibitionTime", 0.1f);

@@ -82,7 +82,7 @@ public class SimulatorTests : GameTest
         Assert.Equal(-2, sim._nOffsetX);
         Assert.Equal(-2, sim._nOffsetZ);
         Run("click SimulationManager.Drag_Plus\nclick SimulationManager.Force_Plus\nclick SimulationManager.Delay_Plus");
-        Assert.Equal(8f, drone._rbDrone.angularDrag);
+        Assert.Equal(10f, drone._rbDrone.angularDrag);
         Assert.Equal("8", sim._lblDelay.text);
 
         Run("click SimulationManager.Change_ControlMode\nclick SimulationManager.Change_RCMode\nclick SimulationManager.Change_View");
@@ -122,9 +122,8 @@ public class SimulatorTests : GameTest
         Run("click SimulationManager.ChangeTargetMode");
         Assert.Equal("M", sim._lblMode.text);
         Assert.Equal("0", sim._lblCount.text);
-        target = sim._trTargetBall.localPosition;
-        Run("wait 1");
-        Assert.InRange(Vector3.Distance(target, sim._trTargetBall.localPosition), 50, 61);
+        Run("set SimulationManager._trTargetBall.localPosition 0,500,300\nset SimulationManager._trAutoPositionBall.localPosition 0,500,900\nwait 1");
+        Assert.InRange(Vector3.Distance(new Vector3(0, 500, 300), sim._trTargetBall.localPosition), 110, 121);
         Run("contact SimulationManager._Each_SimDrone1 SimulationManager._goTargetBall");
         Assert.Equal("1", sim._lblCount.text);
         Run("click SimulationManager.ChangeTargetMode");
@@ -251,7 +250,7 @@ public class SimulatorTests : GameTest
         Run("click SimulationManager._SimulationConnect_1.Disconnect_Port\nwait");
         Assert.True(connect._BtnConnect.activeSelf);
         Assert.False(connect._bIsConnectingBoard);
-        Run("set RobotConnectorBoard_1._strDevicePort \"\"\nwait 0.5\nclick SimulationManager._SimulationConnect_1.Connect_Port");
+        Run("wait 0.5\nset RobotConnectorBoard_1._strDevicePort \"\"\nclick SimulationManager._SimulationConnect_1.Connect_Port");
         Assert.Equal("Fail", connect._lblDisconnect.text);
         Assert.True(connect._iconConnectFail.gameObject.activeSelf);
         Run("click SimulationManager._SimulationConnect_1.Disconnect_Port\nwait");

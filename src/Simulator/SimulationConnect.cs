@@ -152,6 +152,7 @@ public class SimulationConnect : MonoBehaviour
         else if (_RobotConnectorBoard.portNames.Count == 0)
         {
             _UIPortList.items.Add("");
+            _UIPortList.value = "";
         }
 
         Invoke("Clear_ProhibitionTime", 0.1f);

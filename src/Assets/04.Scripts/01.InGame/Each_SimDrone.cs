@@ -704,7 +704,7 @@ public class Each_SimDrone : MonoBehaviour
             if (_nDroneNumber == 1)
             {
                 _SimulationManager._trDelayBar.localScale =
-                 new Vector3(_fTimeTakeOff, 1, 1);
+                 new Vector3(_fTimeLanding, 1, 1);
             }
         }
     }

@@ -426,14 +426,14 @@ public class SimulationManager : MonoBehaviour
         {
             _nDrag += 1;
         }
-        _Each_SimDrone1._rbDrone.drag = ((10 - _nDrag) * 2);
-        _Each_SimDrone1._rbDrone.angularDrag = ((10 - _nDrag) * 2);
-        _Each_SimDrone2._rbDrone.drag = ((10 - _nDrag) * 2);
-        _Each_SimDrone2._rbDrone.angularDrag = ((10 - _nDrag) * 2);
-        _Each_SimDrone3._rbDrone.drag = ((10 - _nDrag) * 2);
-        _Each_SimDrone3._rbDrone.angularDrag = ((10 - _nDrag) * 2);
-        _Each_SimDrone4._rbDrone.drag = ((10 - _nDrag) * 2);
-        _Each_SimDrone4._rbDrone.angularDrag = ((10 - _nDrag) * 2);
+        _Each_SimDrone1._rbDrone.drag = ((10 - _nDrag) * 2) + 2f;
+        _Each_SimDrone1._rbDrone.angularDrag = ((10 - _nDrag) * 2) + 2f;
+        _Each_SimDrone2._rbDrone.drag = ((10 - _nDrag) * 2) + 2f;
+        _Each_SimDrone2._rbDrone.angularDrag = ((10 - _nDrag) * 2) + 2f;
+        _Each_SimDrone3._rbDrone.drag = ((10 - _nDrag) * 2) + 2f;
+        _Each_SimDrone3._rbDrone.angularDrag = ((10 - _nDrag) * 2) + 2f;
+        _Each_SimDrone4._rbDrone.drag = ((10 - _nDrag) * 2) + 2f;
+        _Each_SimDrone4._rbDrone.angularDrag = ((10 - _nDrag) * 2) + 2f;
         _lblDrag.text = _nDrag.ToString();
     }
 
@@ -2228,7 +2228,7 @@ public class SimulationManager : MonoBehaviour
             _trLookAt.LookAt(_trAutoPositionBall);
             _trTargetBall.rotation = Quaternion.Lerp(_trTargetBall.rotation, _trLookAt.rotation, Time.deltaTime * 0.5f);
             _trTargetBall.Translate(Vector3.forward * Time.deltaTime * 0.2f, Space.Self); //속도
-            _trTargetBall.Translate((_trTargetBall.localPosition - _trTargetBall.localPosition).normalized * Time.deltaTime * 0.2f, Space.Self);
+            _trTargetBall.Translate((_trAutoPositionBall.localPosition - _trTargetBall.localPosition).normalized * Time.deltaTime * 0.2f, Space.Self);
         }
     }
 
