@@ -100,7 +100,7 @@ public class Host
         method.Invoke(owner is Type ? null : owner, method.GetParameters().Select((p, i) => Convert(args[i], p.ParameterType)).ToArray());
     }
 
-    void Set(string path, string value)
+    void Set(string path, object value)
     {
         object owner;
         string member = Split(path, out owner);
@@ -118,6 +118,8 @@ public class Host
             PropertyInfo property = TypeOf(owner).GetProperty(member, Members);
             property.SetValue(owner is Type ? null : owner, Convert(value, property.PropertyType));
         }
+        // a value-type owner (a position's x) was changed in a boxed copy: write the copy back
+        if (owner.GetType().IsValueType) Set(path.Substring(0, path.LastIndexOf('.')), owner);
     }
 
     GameObject GameObjectAt(string path)
@@ -180,16 +182,18 @@ public class Host
         return bracket < 0 ? -1 : int.Parse(segment.Substring(bracket + 1).TrimEnd(']'));
     }
 
-    static object Convert(string value, Type type)
+    static object Convert(object value, Type type)
     {
-        if (type == typeof(string)) return value == "\"\"" ? "" : value;
-        if (type.IsEnum) return Enum.Parse(type, value);
+        string text = value as string;
+        if (text == null) return value;
+        if (type == typeof(string)) return text == "\"\"" ? "" : text;
+        if (type.IsEnum) return Enum.Parse(type, text);
         if (type == typeof(Vector3))
         {
-            float[] v = value.Split(',').Select(s => float.Parse(s, CultureInfo.InvariantCulture)).ToArray();
+            float[] v = text.Split(',').Select(s => float.Parse(s, CultureInfo.InvariantCulture)).ToArray();
             return new Vector3(v[0], v[1], v.Length > 2 ? v[2] : 0);
         }
-        return System.Convert.ChangeType(value, type, CultureInfo.InvariantCulture);
+        return System.Convert.ChangeType(text, type, CultureInfo.InvariantCulture);
     }
 
     static string Format(object value)

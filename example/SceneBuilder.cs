@@ -163,7 +163,6 @@ public static class SceneBuilder
 
         sim._camMainCam1 = Child(arena, "_camMainCam1").AddComponent<Camera>();
         sim._camMainCam1.transform.localPosition = new Vector3(0, 400, -500);
-        sim._camMainCam1.transform.LookAt(new Vector3(0, 0, 500));
         sim._goTargetBall = Trigger(Child(arena, "_goTargetBall"), "TargetBall");
         sim._trTargetBall = sim._goTargetBall.transform;
         sim._trAutoPositionBall = Child(arena, "_trAutoPositionBall").transform;
@@ -188,6 +187,7 @@ public static class SceneBuilder
         sim._col2B = Trigger(Child(arena, "_col2B"), "Soccer2B").GetComponent<SphereCollider>();
         sim._trBallLuncher = Child(arena, "_trBallLuncher").transform;
         sim._trBallLuncher.localPosition = new Vector3(0, 0, 500);
+        sim._camMainCam1.transform.LookAt(sim._trBallLuncher);
         sim._trFirePoint = Child(sim._trBallLuncher.gameObject, "_trFirePoint").transform;
         sim._trBulletFire = Child(drones[0].gameObject, "_trBulletFire").transform;
 

@@ -23,6 +23,7 @@ public class SimulatorTests : GameTest
         Assert.False(game._BtnConnect.activeSelf);
         Assert.Equal(Vector3.zero, game._autoMoveSim_Left.transform.localPosition);
         Assert.Equal("CoDrone II", sim._lblDrone.text);
+        Assert.True(sim._camMainCam1.transform.forward.y < -0.3f);
         Run("press W\nwait 0.2");
         Assert.Equal(0, game._fControl_L_Y);
         Run("release W\nclick main.Quit_Sim\nwait 1.5");
