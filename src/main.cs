@@ -2678,13 +2678,13 @@ public class main : MonoBehaviour
             }
             else
             {
-                float l_fUnchash = Mathf.Abs(_fControl_L_X);
-                if (l_fUnchash > 0)
+                float l_fAbsControl = Mathf.Abs(_fControl_L_X);
+                if (l_fAbsControl > 0)
                 {
-                    l_fUnchash -= Time.deltaTime * (11 - _nDelay) * 100;
+                    l_fAbsControl -= Time.deltaTime * (11 - _nDelay) * 100;
                 }
 
-                if (l_fUnchash < 0)
+                if (l_fAbsControl < 0)
                 {
                     _fControl_L_X = 0;
                 }
@@ -2692,11 +2692,11 @@ public class main : MonoBehaviour
                 {
                     if (_fControl_L_X > 0)
                     {
-                        _fControl_L_X = l_fUnchash;
+                        _fControl_L_X = l_fAbsControl;
                     }
                     else
                     {
-                        _fControl_L_X = -l_fUnchash;
+                        _fControl_L_X = -l_fAbsControl;
                     }
                 }
             }
@@ -2732,13 +2732,13 @@ public class main : MonoBehaviour
             }
             else
             {
-                float l_fUnchash = Mathf.Abs(_fControl_L_Y);
-                if (l_fUnchash > 0)
+                float l_fAbsControl = Mathf.Abs(_fControl_L_Y);
+                if (l_fAbsControl > 0)
                 {
-                    l_fUnchash -= Time.deltaTime * (11 - _nDelay) * 100;
+                    l_fAbsControl -= Time.deltaTime * (11 - _nDelay) * 100;
                 }
 
-                if (l_fUnchash < 0)
+                if (l_fAbsControl < 0)
                 {
                     _fControl_L_Y = 0;
                 }
@@ -2746,11 +2746,11 @@ public class main : MonoBehaviour
                 {
                     if (_fControl_L_Y > 0)
                     {
-                        _fControl_L_Y = l_fUnchash;
+                        _fControl_L_Y = l_fAbsControl;
                     }
                     else
                     {
-                        _fControl_L_Y = -l_fUnchash;
+                        _fControl_L_Y = -l_fAbsControl;
                     }
                 }
             }
@@ -2812,13 +2812,13 @@ public class main : MonoBehaviour
             }
             else
             {
-                float l_fUnchash = Mathf.Abs(_fControl_R_X);
-                if (l_fUnchash > 0)
+                float l_fAbsControl = Mathf.Abs(_fControl_R_X);
+                if (l_fAbsControl > 0)
                 {
-                    l_fUnchash -= Time.deltaTime * (11 - _nDelay) * 100;
+                    l_fAbsControl -= Time.deltaTime * (11 - _nDelay) * 100;
                 }
 
-                if (l_fUnchash < 0)
+                if (l_fAbsControl < 0)
                 {
                     _fControl_R_X = 0;
                 }
@@ -2826,11 +2826,11 @@ public class main : MonoBehaviour
                 {
                     if (_fControl_R_X > 0)
                     {
-                        _fControl_R_X = l_fUnchash;
+                        _fControl_R_X = l_fAbsControl;
                     }
                     else
                     {
-                        _fControl_R_X = -l_fUnchash;
+                        _fControl_R_X = -l_fAbsControl;
                     }
                 }
             }
@@ -2866,13 +2866,13 @@ public class main : MonoBehaviour
             }
             else
             {
-                float l_fUnchash = Mathf.Abs(_fControl_R_Y);
-                if (l_fUnchash > 0)
+                float l_fAbsControl = Mathf.Abs(_fControl_R_Y);
+                if (l_fAbsControl > 0)
                 {
-                    l_fUnchash -= Time.deltaTime * (11 - _nDelay) * 100;
+                    l_fAbsControl -= Time.deltaTime * (11 - _nDelay) * 100;
                 }
 
-                if (l_fUnchash < 0)
+                if (l_fAbsControl < 0)
                 {
                     _fControl_R_Y = 0;
                 }
@@ -2880,11 +2880,11 @@ public class main : MonoBehaviour
                 {
                     if (_fControl_R_Y > 0)
                     {
-                        _fControl_R_Y = l_fUnchash;
+                        _fControl_R_Y = l_fAbsControl;
                     }
                     else
                     {
-                        _fControl_R_Y = -l_fUnchash;
+                        _fControl_R_Y = -l_fAbsControl;
                     }
                 }
             }
@@ -3077,13 +3077,13 @@ public class main : MonoBehaviour
             return;
         }
 
-        float l_fUnchash = Mathf.Abs(_fOffsetX);
-        if (l_fUnchash > 0)
+        float l_fAbsOffsetX = Mathf.Abs(_fOffsetX);
+        if (l_fAbsOffsetX > 0)
         {
-            l_fUnchash -= Time.deltaTime * 25 * 2;
+            l_fAbsOffsetX -= Time.deltaTime * 25 * 2;
         }
 
-        if (l_fUnchash < 0)
+        if (l_fAbsOffsetX < 0)
         {
             _fOffsetX = 0;
         }
@@ -3091,21 +3091,21 @@ public class main : MonoBehaviour
         {
             if (_fOffsetX > 0)
             {
-                _fOffsetX = l_fUnchash;
+                _fOffsetX = l_fAbsOffsetX;
             }
             else
             {
-                _fOffsetX = -l_fUnchash;
+                _fOffsetX = -l_fAbsOffsetX;
             }
         }
 
-        float l_fUnchash2 = Mathf.Abs(_fOffsetY);
-        if (l_fUnchash2 > 0)
+        float l_fAbsOffsetY = Mathf.Abs(_fOffsetY);
+        if (l_fAbsOffsetY > 0)
         {
-            l_fUnchash2 -= Time.deltaTime * 25 * 2;
+            l_fAbsOffsetY -= Time.deltaTime * 25 * 2;
         }
 
-        if (l_fUnchash2 < 0)
+        if (l_fAbsOffsetY < 0)
         {
             _fOffsetY = 0;
         }
@@ -3113,21 +3113,21 @@ public class main : MonoBehaviour
         {
             if (_fOffsetY > 0)
             {
-                _fOffsetY = l_fUnchash2;
+                _fOffsetY = l_fAbsOffsetY;
             }
             else
             {
-                _fOffsetY = -l_fUnchash2;
+                _fOffsetY = -l_fAbsOffsetY;
             }
         }
 
-        float l_fUnchash3 = Mathf.Abs(_fOffsetRoll);
-        if (l_fUnchash3 > 0)
+        float l_fAbsOffsetRoll = Mathf.Abs(_fOffsetRoll);
+        if (l_fAbsOffsetRoll > 0)
         {
-            l_fUnchash3 -= Time.deltaTime * 45 * 2;
+            l_fAbsOffsetRoll -= Time.deltaTime * 45 * 2;
         }
 
-        if (l_fUnchash3 < 0)
+        if (l_fAbsOffsetRoll < 0)
         {
             _fOffsetRoll = 0;
         }
@@ -3135,11 +3135,11 @@ public class main : MonoBehaviour
         {
             if (_fOffsetRoll > 0)
             {
-                _fOffsetRoll = l_fUnchash3;
+                _fOffsetRoll = l_fAbsOffsetRoll;
             }
             else
             {
-                _fOffsetRoll = -l_fUnchash3;
+                _fOffsetRoll = -l_fAbsOffsetRoll;
             }
         }
 

@@ -304,12 +304,12 @@ public class Each_SimDrone : MonoBehaviour
             }
             else
             {
-                float fTemp = Mathf.Abs(_fControl_L_X);
-                if (fTemp > 0f)
+                float fAbsControl = Mathf.Abs(_fControl_L_X);
+                if (fAbsControl > 0f)
                 {
-                    fTemp -= Time.deltaTime * (11 - _SimulationManager._nDelay) * 100;
+                    fAbsControl -= Time.deltaTime * (11 - _SimulationManager._nDelay) * 100;
                 }
-                if (fTemp < 0f)
+                if (fAbsControl < 0f)
                 {
                     _fControl_L_X = 0f;
                 }
@@ -317,11 +317,11 @@ public class Each_SimDrone : MonoBehaviour
                 {
                     if (_fControl_L_X > 0f)
                     {
-                        _fControl_L_X = fTemp;
+                        _fControl_L_X = fAbsControl;
                     }
                     else
                     {
-                        _fControl_L_X = -fTemp;
+                        _fControl_L_X = -fAbsControl;
                     }
                 }
             }
@@ -359,12 +359,12 @@ public class Each_SimDrone : MonoBehaviour
             }
             else
             {
-                float fTemp = Mathf.Abs(_fControl_L_Y);
-                if (fTemp > 0f)
+                float fAbsControl = Mathf.Abs(_fControl_L_Y);
+                if (fAbsControl > 0f)
                 {
-                    fTemp -= Time.deltaTime * (11 - _SimulationManager._nDelay) * 100;
+                    fAbsControl -= Time.deltaTime * (11 - _SimulationManager._nDelay) * 100;
                 }
-                if (fTemp < 0f)
+                if (fAbsControl < 0f)
                 {
                     _fControl_L_Y = 0f;
                 }
@@ -372,11 +372,11 @@ public class Each_SimDrone : MonoBehaviour
                 {
                     if (_fControl_L_Y > 0f)
                     {
-                        _fControl_L_Y = fTemp;
+                        _fControl_L_Y = fAbsControl;
                     }
                     else
                     {
-                        _fControl_L_Y = -fTemp;
+                        _fControl_L_Y = -fAbsControl;
                     }
                 }
             }
@@ -457,12 +457,12 @@ public class Each_SimDrone : MonoBehaviour
             }
             else
             {
-                float fTemp = Mathf.Abs(_fControl_R_X);
-                if (fTemp > 0f)
+                float fAbsControl = Mathf.Abs(_fControl_R_X);
+                if (fAbsControl > 0f)
                 {
-                    fTemp -= Time.deltaTime * (11 - _SimulationManager._nDelay) * 100;
+                    fAbsControl -= Time.deltaTime * (11 - _SimulationManager._nDelay) * 100;
                 }
-                if (fTemp < 0f)
+                if (fAbsControl < 0f)
                 {
                     _fControl_R_X = 0f;
                 }
@@ -470,11 +470,11 @@ public class Each_SimDrone : MonoBehaviour
                 {
                     if (_fControl_R_X > 0f)
                     {
-                        _fControl_R_X = fTemp;
+                        _fControl_R_X = fAbsControl;
                     }
                     else
                     {
-                        _fControl_R_X = -fTemp;
+                        _fControl_R_X = -fAbsControl;
                     }
                 }
             }
@@ -512,12 +512,12 @@ public class Each_SimDrone : MonoBehaviour
             }
             else
             {
-                float fTemp = Mathf.Abs(_fControl_R_Y);
-                if (fTemp > 0f)
+                float fAbsControl = Mathf.Abs(_fControl_R_Y);
+                if (fAbsControl > 0f)
                 {
-                    fTemp -= Time.deltaTime * (11 - _SimulationManager._nDelay) * 100;
+                    fAbsControl -= Time.deltaTime * (11 - _SimulationManager._nDelay) * 100;
                 }
-                if (fTemp < 0f)
+                if (fAbsControl < 0f)
                 {
                     _fControl_R_Y = 0f;
                 }
@@ -525,11 +525,11 @@ public class Each_SimDrone : MonoBehaviour
                 {
                     if (_fControl_R_Y > 0f)
                     {
-                        _fControl_R_Y = fTemp;
+                        _fControl_R_Y = fAbsControl;
                     }
                     else
                     {
-                        _fControl_R_Y = -fTemp;
+                        _fControl_R_Y = -fAbsControl;
                     }
                 }
             }

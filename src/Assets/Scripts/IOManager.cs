@@ -72,9 +72,9 @@ public class IOManager : MonoBehaviour {
     {
         _strIOData = string.Empty;
 
-        foreach (Each_Cell _tempEach_Cell in _ProgramManager._lstCell)
+        foreach (Each_Cell scrCell in _ProgramManager._lstCell)
         {
-            _strIOData += _tempEach_Cell._nTime + " " + _tempEach_Cell._eCurMove + " " + (_tempEach_Cell._bIsOn == true ? "1" : "0") + "@";
+            _strIOData += scrCell._nTime + " " + scrCell._eCurMove + " " + (scrCell._bIsOn == true ? "1" : "0") + "@";
         }
 
         if (_strIOData.Length > 1)

@@ -1565,12 +1565,12 @@ public class SimulationManager : MonoBehaviour
                 }
                 else
                 {
-                    float tempf = Mathf.Abs(_Each_SimDrone1._fControl_L_X);
-                    if (tempf > 0)
+                    float fAbsControl = Mathf.Abs(_Each_SimDrone1._fControl_L_X);
+                    if (fAbsControl > 0)
                     {
-                        tempf -= Time.deltaTime * (11 - _nDelay) * 100;
+                        fAbsControl -= Time.deltaTime * (11 - _nDelay) * 100;
                     }
-                    if (tempf < 0)
+                    if (fAbsControl < 0)
                     {
                         _Each_SimDrone1._fControl_L_X = 0;
                     }
@@ -1578,11 +1578,11 @@ public class SimulationManager : MonoBehaviour
                     {
                         if (_Each_SimDrone1._fControl_L_X > 0)
                         {
-                            _Each_SimDrone1._fControl_L_X = tempf;
+                            _Each_SimDrone1._fControl_L_X = fAbsControl;
                         }
                         else
                         {
-                            _Each_SimDrone1._fControl_L_X = -tempf;
+                            _Each_SimDrone1._fControl_L_X = -fAbsControl;
                         }
                     }
                 }
@@ -1621,12 +1621,12 @@ public class SimulationManager : MonoBehaviour
                 }
                 else
                 {
-                    float tempf = Mathf.Abs(_Each_SimDrone1._fControl_L_Y);
-                    if (tempf > 0)
+                    float fAbsControl = Mathf.Abs(_Each_SimDrone1._fControl_L_Y);
+                    if (fAbsControl > 0)
                     {
-                        tempf -= Time.deltaTime * (11 - _nDelay) * 100;
+                        fAbsControl -= Time.deltaTime * (11 - _nDelay) * 100;
                     }
-                    if (tempf < 0)
+                    if (fAbsControl < 0)
                     {
                         _Each_SimDrone1._fControl_L_Y = 0;
                     }
@@ -1634,11 +1634,11 @@ public class SimulationManager : MonoBehaviour
                     {
                         if (_Each_SimDrone1._fControl_L_Y > 0)
                         {
-                            _Each_SimDrone1._fControl_L_Y = tempf;
+                            _Each_SimDrone1._fControl_L_Y = fAbsControl;
                         }
                         else
                         {
-                            _Each_SimDrone1._fControl_L_Y = -tempf;
+                            _Each_SimDrone1._fControl_L_Y = -fAbsControl;
                         }
                     }
                 }
@@ -1712,12 +1712,12 @@ public class SimulationManager : MonoBehaviour
                 }
                 else
                 {
-                    float tempf = Mathf.Abs(_Each_SimDrone1._fControl_R_X);
-                    if (tempf > 0)
+                    float fAbsControl = Mathf.Abs(_Each_SimDrone1._fControl_R_X);
+                    if (fAbsControl > 0)
                     {
-                        tempf -= Time.deltaTime * (11 - _nDelay) * 100;
+                        fAbsControl -= Time.deltaTime * (11 - _nDelay) * 100;
                     }
-                    if (tempf < 0)
+                    if (fAbsControl < 0)
                     {
                         _Each_SimDrone1._fControl_R_X = 0;
                     }
@@ -1725,11 +1725,11 @@ public class SimulationManager : MonoBehaviour
                     {
                         if (_Each_SimDrone1._fControl_R_X > 0)
                         {
-                            _Each_SimDrone1._fControl_R_X = tempf;
+                            _Each_SimDrone1._fControl_R_X = fAbsControl;
                         }
                         else
                         {
-                            _Each_SimDrone1._fControl_R_X = -tempf;
+                            _Each_SimDrone1._fControl_R_X = -fAbsControl;
                         }
                     }
                 }
@@ -1768,12 +1768,12 @@ public class SimulationManager : MonoBehaviour
                 }
                 else
                 {
-                    float tempf = Mathf.Abs(_Each_SimDrone1._fControl_R_Y);
-                    if (tempf > 0)
+                    float fAbsControl = Mathf.Abs(_Each_SimDrone1._fControl_R_Y);
+                    if (fAbsControl > 0)
                     {
-                        tempf -= Time.deltaTime * (11 - _nDelay) * 100;
+                        fAbsControl -= Time.deltaTime * (11 - _nDelay) * 100;
                     }
-                    if (tempf < 0)
+                    if (fAbsControl < 0)
                     {
                         _Each_SimDrone1._fControl_R_Y = 0;
                     }
@@ -1781,11 +1781,11 @@ public class SimulationManager : MonoBehaviour
                     {
                         if (_Each_SimDrone1._fControl_R_Y > 0)
                         {
-                            _Each_SimDrone1._fControl_R_Y = tempf;
+                            _Each_SimDrone1._fControl_R_Y = fAbsControl;
                         }
                         else
                         {
-                            _Each_SimDrone1._fControl_R_Y = -tempf;
+                            _Each_SimDrone1._fControl_R_Y = -fAbsControl;
                         }
                     }
                 }
