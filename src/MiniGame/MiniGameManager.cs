@@ -116,7 +116,7 @@ public class MiniGameManager : MonoBehaviour {
 		//1. Camera Rotation
 		if(_main._eCurDroneType[0] == EDroneType.CODRONE2){
 			// Offsets : y=x, z=-y, x=-z
-			_trCam.localEulerAngles = new Vector3((float)_RobotConnector2.motion.anglePitch, (float)(-_RobotConnector2.motion.angleYaw), (float)(-_RobotConnector2.motion.angleRoll));
+			_trCam.localEulerAngles = new Vector3(_RobotConnector2.motion.anglePitch, -_RobotConnector2.motion.angleYaw, -_RobotConnector2.motion.angleRoll);
 		}else{
 			_trCam.localEulerAngles = new Vector3(_RobotConnector.AnglePitch, _RobotConnector.AngleYaw, -_RobotConnector.AngleRoll);
 		}
@@ -129,7 +129,7 @@ public class MiniGameManager : MonoBehaviour {
 		//1. Camera Rotation
 	if(_main._eCurDroneType[0] == EDroneType.CODRONE2){
 		// Offsets : y=x, z=-y, x=-z
-		_trCube.localEulerAngles = new Vector3((float)_RobotConnector2.motion.anglePitch, (float)(-_RobotConnector2.motion.angleYaw), (float)(-_RobotConnector2.motion.angleRoll));
+		_trCube.localEulerAngles = new Vector3(_RobotConnector2.motion.anglePitch, -_RobotConnector2.motion.angleYaw, -_RobotConnector2.motion.angleRoll);
 	}else{
 		_trCube.localEulerAngles = new Vector3(_RobotConnector.AnglePitch, _RobotConnector.AngleYaw, -_RobotConnector.AngleRoll);
 	}

@@ -310,7 +310,7 @@ public class ProgramManager : MonoBehaviour {
 		_fCurTime = 0;
 		_fTotalTime = 0;
 		foreach(Each_Cell scrCell in _lstCell){
-			_fTotalTime += (float)(scrCell._nTime) * 0.01f ;
+			_fTotalTime += scrCell._nTime * 0.01f ;
 		}
 		
 		if(_fTotalTime <= 0)

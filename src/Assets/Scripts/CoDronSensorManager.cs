@@ -624,7 +624,7 @@ public class CoDronSensorManager : MonoBehaviour {
     }
 
     public void Show_Count (uint p_System, uint p_Time, int p_TakeOff, int p_Landing, int p_Accident) {
-        float time = (float)p_Time;
+        float time = p_Time;
         string M = string.Format ("{0:d2}", (int)Mathf.Floor (time / 60.0f));
         string S = string.Format ("{0:d2}", (int)Mathf.Floor (time - (Mathf.Floor (time / 60.0f) * 60.0f)));
         _main._lblCount.text = "F. " + M + ":" + S + "     T. " + p_TakeOff.ToString () + "     L. " + p_Landing.ToString () + "     A. " + p_Accident.ToString ();

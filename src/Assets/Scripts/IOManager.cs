@@ -114,9 +114,7 @@ public class IOManager : MonoBehaviour {
 
         for (int i = 0; i < _strCellDatas.Length; ++i)
         {
-				CellData	_tempCDdat = new CellData();
-
-            _lstLoadData.Add(_tempCDdat);
+            _lstLoadData.Add(new CellData());
         }
 
         for (int i = 0; i < _strCellDatas.Length; ++i)

@@ -57,7 +57,7 @@ public class Each_Cell : MonoBehaviour {
 
     public void Set_Time (int p_Time) {
         _nTime = p_Time;
-        _lblTime.text = string.Format ("{0:f2}", (float) p_Time * 0.01f);
+        _lblTime.text = string.Format ("{0:f2}", p_Time * 0.01f);
     }
 
     public void SetMoveArrow (EMove p_Move) {

@@ -2958,12 +2958,9 @@ public class SimulationManager : MonoBehaviour
         {
             return;
         }
-        float t_f_Luncher_Y = 0;
-        float t_f_FirePoint_Y = 0;
-        float t_f_FirePoint_Y_2 = 0;
-        t_f_Luncher_Y = Random.Range(30f, 960f);
-        t_f_FirePoint_Y = Random.Range(0f, 360f);
-        t_f_FirePoint_Y_2 = Random.Range(135f, 225f);
+        float t_f_Luncher_Y = Random.Range(30f, 960f);
+        float t_f_FirePoint_Y = Random.Range(0f, 360f);
+        float t_f_FirePoint_Y_2 = Random.Range(135f, 225f);
         _trBallLuncher.localPosition = new Vector3(_trBallLuncher.localPosition.x, t_f_Luncher_Y, _trBallLuncher.localPosition.z);
         _trBallLuncher.localEulerAngles = new Vector3(0, t_f_FirePoint_Y, 0);
 
@@ -2981,10 +2978,9 @@ public class SimulationManager : MonoBehaviour
         t_Ball.transform.position = _trFirePoint.position;
         t_Ball.transform.eulerAngles = _trFirePoint.eulerAngles;
         t_Ball.transform.localScale = new Vector3(30, 30, 30);
-        float t_f_BallSpeed = Random.Range(10f, 20f) / _nGame3Step;
         BlackBall t_BlackBallScr = t_Ball.GetComponent<BlackBall>();
         t_BlackBallScr._SimulationManager = this;
-        t_BlackBallScr._fSpeed = t_f_BallSpeed;
+        t_BlackBallScr._fSpeed = Random.Range(10f, 20f) / _nGame3Step;
     }
 
     public void Game3GetPoint()
@@ -3215,11 +3211,7 @@ public class SimulationManager : MonoBehaviour
 
     public void Show_YellowBall()
     {
-        float t_Pos_X = Random.Range(-400f, 400f);
-        float t_Pos_Y = Random.Range(300f, 900f);
-        float t_Pos_Z = Random.Range(100f, 900f);
-
-        _goYellowBall.transform.localPosition = new Vector3(t_Pos_X, t_Pos_Y, t_Pos_Z);
+        _goYellowBall.transform.localPosition = new Vector3(Random.Range(-400f, 400f), Random.Range(300f, 900f), Random.Range(100f, 900f));
         _goYellowBall.SetActive(true);
         _bHold_Lose = false;
     }
