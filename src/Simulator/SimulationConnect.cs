@@ -21,10 +21,10 @@ public class SimulationConnect : MonoBehaviour
     // Use this for initialization
     void Start()
     {
-        _RobotConnectorBoard.OnConnected += new System.EventHandler(OnConnected);
-        _RobotConnectorBoard.OnConnectionFailed += new System.EventHandler(OnConnectionFailed);
-        _RobotConnectorBoard.OnDisconnected += new System.EventHandler(OnDisconnected);
-        _RobotConnectorBoard.OnSearchCompleted += new System.EventHandler(OnSearchCompleted);
+        _RobotConnectorBoard.OnConnected += new EventHandler(OnConnected);
+        _RobotConnectorBoard.OnConnectionFailed += new EventHandler(OnConnectionFailed);
+        _RobotConnectorBoard.OnDisconnected += new EventHandler(OnDisconnected);
+        _RobotConnectorBoard.OnSearchCompleted += new EventHandler(OnSearchCompleted);
         Search_Ports();
         ToggleConnectingUI(true);
         _iconConnectFail.gameObject.SetActive(false);

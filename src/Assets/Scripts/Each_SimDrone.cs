@@ -1,4 +1,3 @@
-using System;
 using UnityEngine;
 
 public class Each_SimDrone : MonoBehaviour
@@ -819,13 +818,13 @@ public class Each_SimDrone : MonoBehaviour
             _eDroneState != EDroneState.TAKEOFF_S)
         {
             _goPropeller[0].transform.localEulerAngles =
-            new Vector3(0f, UnityEngine.Random.Range(0f, 360), 0f);
+            new Vector3(0f, Random.Range(0f, 360), 0f);
             _goPropeller[1].transform.localEulerAngles =
-            new Vector3(0f, UnityEngine.Random.Range(0f, 360), 0f);
+            new Vector3(0f, Random.Range(0f, 360), 0f);
             _goPropeller[2].transform.localEulerAngles =
-            new Vector3(0f, UnityEngine.Random.Range(0f, 360), 0f);
+            new Vector3(0f, Random.Range(0f, 360), 0f);
             _goPropeller[3].transform.localEulerAngles =
-            new Vector3(0f, UnityEngine.Random.Range(0f, 360), 0f);
+            new Vector3(0f, Random.Range(0f, 360), 0f);
         }
     }
     void DroneState_Fly()

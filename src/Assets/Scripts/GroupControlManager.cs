@@ -26,8 +26,8 @@ public class GroupControlManager : MonoBehaviour {
     public bool _bIsUseDroneAll = false;
 
 
-    public UnityEngine.Transform[] _trUseDroneBattery = new Transform[10];
-    public UnityEngine.Transform[] _trUseDroneBatteryTwin = new Transform[2];
+    public Transform[] _trUseDroneBattery = new Transform[10];
+    public Transform[] _trUseDroneBatteryTwin = new Transform[2];
 
     public UISprite _sprApostropheBtn;
     public UISprite _spr1Btn;
@@ -57,8 +57,8 @@ public class GroupControlManager : MonoBehaviour {
 
     public UILabel _lblHight_D1;
     public UILabel _lblHight_D2;
-    public UnityEngine.Transform _trHight_D1;
-    public UnityEngine.Transform _trHight_D2;
+    public Transform _trHight_D1;
+    public Transform _trHight_D2;
 
     public float _fHight_D1;
     public float _fHight_D2;
