@@ -308,24 +308,24 @@ public class main : MonoBehaviour
 
     public void Update_ShowBattery()
     {
-        float l_fBatteryMax = 0;
+        float l_fBatteryLevel = 0;
 
         if (_eCurDroneType[0] == EDroneType.DRONE_FIGHTER)
         {
-            l_fBatteryMax = _RobotConnector[0]._nBattery / 200.0f;
+            l_fBatteryLevel = _RobotConnector[0]._nBattery / 200.0f;
         }
         else if (_eCurDroneType[0] == EDroneType.CODRONE)
         {
-            l_fBatteryMax = _RobotConnector[0].State.battery / 100.0f;
+            l_fBatteryLevel = _RobotConnector[0].State.battery / 100.0f;
 
-            if (l_fBatteryMax >= 0.4f)
+            if (l_fBatteryLevel >= 0.4f)
             {
                 if (_CoDronSensorManager._sprWarningBatt.enabled == true)
                 {
                     _CoDronSensorManager._sprWarningBatt.enabled = false;
                 }
             }
-            else if (l_fBatteryMax < 0.4f)
+            else if (l_fBatteryLevel < 0.4f)
             {
                 if (_CoDronSensorManager._sprWarningBatt.enabled == false)
                 {
@@ -335,16 +335,16 @@ public class main : MonoBehaviour
         }
         else if (_eCurDroneType[0] == EDroneType.CODRONE2)
         {
-            l_fBatteryMax = _RobotConnector2[0].state.battery / 100.0f;
+            l_fBatteryLevel = _RobotConnector2[0].state.battery / 100.0f;
 
-            if (l_fBatteryMax >= 0.4f)
+            if (l_fBatteryLevel >= 0.4f)
             {
                 if (_CoDronSensorManager._sprWarningBatt.enabled == true)
                 {
                     _CoDronSensorManager._sprWarningBatt.enabled = false;
                 }
             }
-            else if (l_fBatteryMax < 0.4f)
+            else if (l_fBatteryLevel < 0.4f)
             {
                 if (_CoDronSensorManager._sprWarningBatt.enabled == false)
                 {
@@ -366,70 +366,70 @@ public class main : MonoBehaviour
             }
         }
 
-        if (l_fBatteryMax > 1)
+        if (l_fBatteryLevel > 1)
         {
-            l_fBatteryMax = 1;
+            l_fBatteryLevel = 1;
         }
-        else if (l_fBatteryMax < 0)
+        else if (l_fBatteryLevel < 0)
         {
-            l_fBatteryMax = 0;
+            l_fBatteryLevel = 0;
         }
 
-        _GameManager._trBatteryBar.localScale = new Vector3(l_fBatteryMax, 1, 1);
-        _trBatteryBarCoD.localScale = new Vector3(l_fBatteryMax, 1, 1);
+        _GameManager._trBatteryBar.localScale = new Vector3(l_fBatteryLevel, 1, 1);
+        _trBatteryBarCoD.localScale = new Vector3(l_fBatteryLevel, 1, 1);
 
         for (int i = 0; i < 10; i++)
         {
             if (_eCurDroneType[i] == EDroneType.DRONE_FIGHTER)
             {
-                l_fBatteryMax = _RobotConnector[i]._nBattery / 200.0f;
+                l_fBatteryLevel = _RobotConnector[i]._nBattery / 200.0f;
             }
             else if (_eCurDroneType[i] == EDroneType.CODRONE)
             {
-                l_fBatteryMax = _RobotConnector[i].State.battery / 100.0f;
+                l_fBatteryLevel = _RobotConnector[i].State.battery / 100.0f;
             }
             else if (_eCurDroneType[i] == EDroneType.CODRONE2)
             {
-                l_fBatteryMax = _RobotConnector2[i].state.battery / 100.0f;
+                l_fBatteryLevel = _RobotConnector2[i].state.battery / 100.0f;
             }
 
-            if (l_fBatteryMax > 1)
+            if (l_fBatteryLevel > 1)
             {
-                l_fBatteryMax = 1;
+                l_fBatteryLevel = 1;
             }
-            else if (l_fBatteryMax < 0)
+            else if (l_fBatteryLevel < 0)
             {
-                l_fBatteryMax = 0;
+                l_fBatteryLevel = 0;
             }
 
-            _GroupControlManager._trUseDroneBattery[i].localScale = new Vector3(1, l_fBatteryMax, 1);
+            _GroupControlManager._trUseDroneBattery[i].localScale = new Vector3(1, l_fBatteryLevel, 1);
         }
 
         for (int i = 0; i < 2; i++)
         {
             if (_eCurDroneType[i] == EDroneType.DRONE_FIGHTER)
             {
-                l_fBatteryMax = _RobotConnector[i]._nBattery / 200.0f;
+                l_fBatteryLevel = _RobotConnector[i]._nBattery / 200.0f;
             }
             else if (_eCurDroneType[i] == EDroneType.CODRONE)
             {
-                l_fBatteryMax = _RobotConnector[i].State.battery / 100.0f;
+                l_fBatteryLevel = _RobotConnector[i].State.battery / 100.0f;
             }
             else if (_eCurDroneType[i] == EDroneType.CODRONE2)
             {
-                l_fBatteryMax = _RobotConnector2[i].state.battery / 100.0f;
+                l_fBatteryLevel = _RobotConnector2[i].state.battery / 100.0f;
             }
 
-            if (l_fBatteryMax > 1)
+            if (l_fBatteryLevel > 1)
             {
-                l_fBatteryMax = 1;
+                l_fBatteryLevel = 1;
             }
-            else if (l_fBatteryMax < 0)
+            else if (l_fBatteryLevel < 0)
             {
-                l_fBatteryMax = 0;
+                l_fBatteryLevel = 0;
             }
 
-            _GroupControlManager._trUseDroneBatteryTwin[i].localScale = new Vector3(l_fBatteryMax, 1, 1);
+            _GroupControlManager._trUseDroneBatteryTwin[i].localScale = new Vector3(l_fBatteryLevel, 1, 1);
         }
     }
 
@@ -2188,10 +2188,10 @@ public class main : MonoBehaviour
                     _lblBLE_Name[i].text = _RobotConnector[_GroupControlManager._nCurConnectDrone - 1].Devices[i].DeviceName.Replace("PETRONE", "CODRONE");
                     _lblBLE_Distance[i].text = (_RobotConnector[_GroupControlManager._nCurConnectDrone - 1].Devices[i].Rssi - 65536).ToString();
 
-                    string tmpBook = PlayerPrefs.GetString("BookMark");
-                    string tmpSave = _RobotConnector[_GroupControlManager._nCurConnectDrone - 1].Devices[i].DeviceName.Substring(0, Math.Min(tmpBook.Length, _RobotConnector[_GroupControlManager._nCurConnectDrone - 1].Devices[i].DeviceName.Length));
+                    string l_strBookMark = PlayerPrefs.GetString("BookMark");
+                    string l_strDeviceName = _RobotConnector[_GroupControlManager._nCurConnectDrone - 1].Devices[i].DeviceName.Substring(0, Math.Min(l_strBookMark.Length, _RobotConnector[_GroupControlManager._nCurConnectDrone - 1].Devices[i].DeviceName.Length));
 
-                    if (tmpBook == tmpSave && PlayerPrefs.HasKey("BookMark"))
+                    if (l_strBookMark == l_strDeviceName && PlayerPrefs.HasKey("BookMark"))
                     {
                         _sprBookMark[i].enabled = true;
                         _goBtnMyDroneConnect.SetActive(true);
